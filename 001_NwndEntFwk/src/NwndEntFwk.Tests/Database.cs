@@ -1,4 +1,8 @@
 using System.IO;
+using System.Net.Http;
+using System.Text.Json;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc.Testing;
 using NwndEntFwkAPI;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -6,14 +10,32 @@ using NwndEntFwkAPI;
 namespace NwndEntFwk.Tests
 {
     /// <summary>
-    /// Points the static business objects at a new seeded SQLite file.
+    /// Points the static business objects at a new seeded SQLite file, and starts the application once.
     /// </summary>
     public static class Database
     {
+        private static readonly WebApplicationFactory<Program> Application = new WebApplicationFactory<Program>()
+            .WithWebHostBuilder(builder => builder.UseSetting("ConnectionStrings:Northwind", "Data Source=" + Path.GetTempFileName()));
+
         public static void Fresh()
         {
             NorthwindContext.ConnectionString = "Data Source=" + Path.GetTempFileName();
             NorthwindContext.CreateDatabase();
+        }
+
+        /// <summary>
+        /// A client of the running application, over a fresh database.
+        /// </summary>
+        public static HttpClient Client()
+        {
+            var client = Application.CreateClient();
+            Fresh();
+            return client;
+        }
+
+        public static async Task<JsonElement> GetJsonAsync(this HttpClient client, string url)
+        {
+            return JsonDocument.Parse(await client.GetStringAsync(url)).RootElement;
         }
     }
 }

@@ -31,7 +31,7 @@ namespace NwndEntFwk.Controllers.Base
                 Products objProducts;
                 // Edit loads the stored row first, so any entity fields not copied below keep
                 // their stored values.
-                if (operation == CrudOperation.Insert)
+                if (operation == CrudOperation.Add)
                     objProducts = new Products();
                 else
                     objProducts = await ProductsBase.SelectByPrimaryKeyAsync(model.ProductID);
@@ -71,7 +71,7 @@ namespace NwndEntFwk.Controllers.Base
                         objProducts.ReorderLevel = null;
                 }
 
-                if (operation == CrudOperation.Insert)
+                if (operation == CrudOperation.Add)
                     await objProducts.InsertAsync();
                 else
                     await objProducts.UpdateAsync();
@@ -171,7 +171,7 @@ namespace NwndEntFwk.Controllers.Base
                         {
                             // Cell order must match the grid's column order; nullable values
                             // become empty strings rather than "null".
-                            i = objProducts.ProductID,
+                            id = objProducts.ProductID,
                             cell = new string[]{
                       objProducts.ProductID.ToString()
                     , objProducts.ProductName

@@ -39,52 +39,52 @@ namespace NwndEntFwk.Controllers.Base
                 // the same field overwrites an earlier one.
                 foreach (var rule in jsonResult["rules"])
                 {
-                    if (((rule["field"]).ToLower() == "productid"))
+                    if ((((string)rule["field"]).ToLower() == "productid"))
                     {
                         productID = Convert.ToInt32((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "productname"))
+                    if ((((string)rule["field"]).ToLower() == "productname"))
                     {
                         productName = (string)((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "supplierid"))
+                    if ((((string)rule["field"]).ToLower() == "supplierid"))
                     {
                         supplierID = Convert.ToInt32((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "categoryid"))
+                    if ((((string)rule["field"]).ToLower() == "categoryid"))
                     {
                         categoryID = Convert.ToInt32((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "quantityperunit"))
+                    if ((((string)rule["field"]).ToLower() == "quantityperunit"))
                     {
                         quantityPerUnit = (string)((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "unitprice"))
+                    if ((((string)rule["field"]).ToLower() == "unitprice"))
                     {
                         unitPrice = Convert.ToDecimal((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "unitsinstock"))
+                    if ((((string)rule["field"]).ToLower() == "unitsinstock"))
                     {
                         unitsInStock = Convert.ToInt16((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "unitsonorder"))
+                    if ((((string)rule["field"]).ToLower() == "unitsonorder"))
                     {
                         unitsOnOrder = Convert.ToInt16((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "reorderlevel"))
+                    if ((((string)rule["field"]).ToLower() == "reorderlevel"))
                     {
                         reorderLevel = Convert.ToInt16((rule["data"]).Value);
                     }
 
-                    if (((rule["field"]).ToLower() == "discontinued"))
+                    if ((((string)rule["field"]).ToLower() == "discontinued"))
                     {
                         discontinued = Convert.ToBoolean((rule["data"]).Value);
                     }
