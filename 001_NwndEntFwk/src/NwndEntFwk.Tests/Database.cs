@@ -24,11 +24,11 @@ namespace NwndEntFwk.Tests
         }
 
         /// <summary>
-        /// A client of the running application, over a fresh database.
+        /// A client of the running application, over a fresh database; it does not follow redirects.
         /// </summary>
         public static HttpClient Client()
         {
-            var client = Application.CreateClient();
+            var client = Application.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false });
             Fresh();
             return client;
         }
