@@ -30,6 +30,20 @@ namespace NwndEntFwk.Tests
         [InlineData("ListCrudRedirect", "'/Products/GridData'", "'/Products/Delete/'", "href=\"/Products/Add\"")]
         [InlineData("ListBySupplierID", "/Products/GridDataBySupplierID?supplierID=", "<option value=\"4\">Tokyo Traders</option>")]
         [InlineData("ListByCategoryID", "/Products/GridDataByCategoryID?categoryID=", "<option value=\"8\">Seafood</option>")]
+        [InlineData("ListCrud", "'/Products/GridData'", "'/Products/ListCrud'", "'/Products/Delete/'", "<option value=\"4\">Tokyo Traders</option>")]
+        [InlineData("ListInline", "'/Products/GridData'", "'/Products/ListInlineAdd'", "'/Products/ListInlineUpdate'", "4:Tokyo Traders")]
+        [InlineData("ListSearch", "'/Products/GridDataWithFilters'", "filterToolbar", "8:Seafood")]
+        [InlineData("ListTotals", "'/Products/GridDataWithTotals'", "footerrow: true")]
+        [InlineData("ListScrollLoad", "'/Products/GridData'", "scroll: 1")]
+        [InlineData("ListMultipleDelete", "'/Products/GridData'", "'/Products/DeleteMultiple'", "multiselect: true")]
+        [InlineData("ListGroupedBySupplierID", "'/Products/GridDataGroupedBySupplierID', 'CompanyName', 'SupplierID')")]
+        [InlineData("ListGroupedByCategoryID", "'/Products/GridDataGroupedByCategoryID', 'CategoryName', 'CategoryID')")]
+        [InlineData("ListTotalsGroupedBySupplierID", "'/Products/GridDataTotalsGroupedBySupplierID', 'CompanyName', 'SupplierID', true)")]
+        [InlineData("ListTotalsGroupedByCategoryID", "'/Products/GridDataTotalsGroupedByCategoryID', 'CategoryName', 'CategoryID', true)")]
+        [InlineData("ListMasterDetailGridBySupplierID", "\"companyName\":\"Tokyo Traders\"", "'/Products/GridDataBySupplierID?supplierID=', '#detail'")]
+        [InlineData("ListMasterDetailGridByCategoryID", "\"categoryName\":\"Seafood\"", "'/Products/GridDataByCategoryID?categoryID=', '#detail'")]
+        [InlineData("ListMasterDetailSubGridBySupplierID", "\"companyName\":\"Tokyo Traders\"", "'/Products/GridDataBySupplierID?supplierID=')")]
+        [InlineData("ListMasterDetailSubGridByCategoryID", "\"categoryName\":\"Seafood\"", "'/Products/GridDataByCategoryID?categoryID=')")]
         public async Task PageOpensWithWhatMakesItWork(string page, params string[] expected)
         {
             string html = await client.GetStringAsync("/Products/" + page);
