@@ -62,10 +62,10 @@ namespace NwndEntFwk.Tests
         public async Task CategoriesDynamicWhereSkipsEmptyFiltersAndMatchesContainedText()
         {
             Assert.Equal(8, await CategoriesBase.GetRecordCountDynamicWhereAsync(null, ""));
-            Assert.Equal(2, await CategoriesBase.GetRecordCountDynamicWhereAsync(null, "Con"));
-            Assert.Equal(1, await CategoriesBase.GetRecordCountDynamicWhereAsync(3, "Con"));
-            Assert.Equal(new[] { 3, 2 }, (await CategoriesBase.SelectAllDynamicWhereAsync(null, "Con", "CategoryID desc")).Select(c => c.CategoryID));
-            Assert.Equal(new[] { 3 }, (await CategoriesBase.SelectSkipAndTakeDynamicWhereAsync(null, "Con", 1, 1, "CategoryID")).Select(c => c.CategoryID));
+            Assert.Equal(2, await CategoriesBase.GetRecordCountDynamicWhereAsync(null, "cON"));
+            Assert.Equal(1, await CategoriesBase.GetRecordCountDynamicWhereAsync(3, "cON"));
+            Assert.Equal(new[] { 3, 2 }, (await CategoriesBase.SelectAllDynamicWhereAsync(null, "cON", "CategoryID desc")).Select(c => c.CategoryID));
+            Assert.Equal(new[] { 3 }, (await CategoriesBase.SelectSkipAndTakeDynamicWhereAsync(null, "cON", 1, 1, "CategoryID")).Select(c => c.CategoryID));
         }
 
         [Fact]
@@ -102,11 +102,11 @@ namespace NwndEntFwk.Tests
         public async Task ProductsDynamicWhereUsesEveryFilter()
         {
             Assert.Equal(15, await ProductsBase.GetRecordCountDynamicWhereAsync(null, "", null, null, "", null, null, null, null, null));
-            Assert.Equal(4, await ProductsBase.GetRecordCountDynamicWhereAsync(null, null, null, null, "jars", null, null, null, null, null));
+            Assert.Equal(4, await ProductsBase.GetRecordCountDynamicWhereAsync(null, null, null, null, "JARS", null, null, null, null, null));
             Assert.Equal(2, await ProductsBase.GetRecordCountDynamicWhereAsync(null, null, null, null, null, null, null, null, null, true));
             Assert.Equal(new[] { 14 }, (await ProductsBase.SelectAllDynamicWhereAsync(null, "o", 6, 7, "pkgs", 23.25m, 35, 0, 0, false)).Select(p => p.ProductID));
             Assert.Equal(new[] { 5 }, (await ProductsBase.SelectAllDynamicWhereAsync(5, null, null, null, null, null, null, null, null, null, "ProductID")).Select(p => p.ProductID));
-            Assert.Equal(new[] { 12, 11 }, (await ProductsBase.SelectSkipAndTakeDynamicWhereAsync(null, "Queso", 5, 4, null, null, null, null, null, null, 10, 0, "ProductName desc")).Select(p => p.ProductID));
+            Assert.Equal(new[] { 12, 11 }, (await ProductsBase.SelectSkipAndTakeDynamicWhereAsync(null, "queso", 5, 4, null, null, null, null, null, null, 10, 0, "ProductName desc")).Select(p => p.ProductID));
         }
 
         [Fact]

@@ -41,7 +41,7 @@ namespace NwndEntFwk.Tests
         [Fact]
         public async Task GridDataWithFiltersAppliesTheRules()
         {
-            string filters = "{\"groupOp\":\"AND\",\"rules\":[{\"field\":\"ProductName\",\"op\":\"cn\",\"data\":\"Ch\"},{\"field\":\"SupplierID\",\"op\":\"eq\",\"data\":\"2\"},{\"field\":\"CategoryID\",\"op\":\"eq\",\"data\":\"-1\"},{\"field\":\"Discontinued\",\"op\":\"eq\",\"data\":\"true\"}]}";
+            string filters = "{\"groupOp\":\"AND\",\"rules\":[{\"field\":\"ProductName\",\"op\":\"cn\",\"data\":\"cH\"},{\"field\":\"SupplierID\",\"op\":\"eq\",\"data\":\"2\"},{\"field\":\"CategoryID\",\"op\":\"eq\",\"data\":\"-1\"},{\"field\":\"Discontinued\",\"op\":\"eq\",\"data\":\"true\"}]}";
             var data = await client.GetJsonAsync("/Products/GridDataWithFilters?_search=true&rows=10&page=1&sidx=ProductID&sord=asc&filters=" + System.Uri.EscapeDataString(filters));
             Assert.Equal(1, data.GetProperty("records").GetInt32());
             Assert.Equal("Chef Anton's Gumbo Mix", Cells(data, 0)[1]);

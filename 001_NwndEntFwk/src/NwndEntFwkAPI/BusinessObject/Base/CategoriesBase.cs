@@ -80,12 +80,12 @@ namespace NwndEntFwkAPI.BusinessObject.Base
         }
 
         /// <summary>
-        /// Leaves out a null or empty filter; the name matches when it contains the text.
+        /// Leaves out a null or empty filter; the name matches when it contains the text whatever its case.
         /// </summary>
         private static Func<IQueryable<Categories>, IQueryable<Categories>> Where(int? categoryID, string categoryName)
         {
             return q => q.Where(c => (categoryID == null || c.CategoryID == categoryID)
-                && (string.IsNullOrEmpty(categoryName) || c.CategoryName.Contains(categoryName)));
+                && (string.IsNullOrEmpty(categoryName) || c.CategoryName.ToLower().Contains(categoryName.ToLower())));
         }
     }
 }

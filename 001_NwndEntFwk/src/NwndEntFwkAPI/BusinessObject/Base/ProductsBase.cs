@@ -107,16 +107,16 @@ namespace NwndEntFwkAPI.BusinessObject.Base
         }
 
         /// <summary>
-        /// Leaves out a null or empty filter; text columns match when they contain the text, the
-        /// others when they are equal.
+        /// Leaves out a null or empty filter; text columns match when they contain the text, whatever
+        /// its case, the others when they are equal.
         /// </summary>
         private static Func<IQueryable<Products>, IQueryable<Products>> Where(int? productID, string productName, int? supplierID, int? categoryID, string quantityPerUnit, decimal? unitPrice, short? unitsInStock, short? unitsOnOrder, short? reorderLevel, bool? discontinued)
         {
             return q => q.Where(p => (productID == null || p.ProductID == productID)
-                && (string.IsNullOrEmpty(productName) || p.ProductName.Contains(productName))
+                && (string.IsNullOrEmpty(productName) || p.ProductName.ToLower().Contains(productName.ToLower()))
                 && (supplierID == null || p.SupplierID == supplierID)
                 && (categoryID == null || p.CategoryID == categoryID)
-                && (string.IsNullOrEmpty(quantityPerUnit) || p.QuantityPerUnit.Contains(quantityPerUnit))
+                && (string.IsNullOrEmpty(quantityPerUnit) || p.QuantityPerUnit.ToLower().Contains(quantityPerUnit.ToLower()))
                 && (unitPrice == null || p.UnitPrice == unitPrice)
                 && (unitsInStock == null || p.UnitsInStock == unitsInStock)
                 && (unitsOnOrder == null || p.UnitsOnOrder == unitsOnOrder)
