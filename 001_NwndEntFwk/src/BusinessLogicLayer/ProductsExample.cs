@@ -128,9 +128,8 @@ namespace BusinessLogicLayer
             objProducts.CategoryID = 1;
             objProducts.QuantityPerUnit = "10 boxes x 20 bags";
             // Parsing "18.0000" gives 18.0000m, and the decimal keeps its four places of scale;
-            // the parse follows the current culture, so a culture that uses a comma as the decimal
-            // mark reads this string differently.
-            objProducts.UnitPrice = System.Convert.ToDecimal("18.0000");
+            // the parse uses the invariant culture, so the dot is the decimal mark in any culture.
+            objProducts.UnitPrice = System.Convert.ToDecimal("18.0000", System.Globalization.CultureInfo.InvariantCulture);
             // These stock figures are short? properties, so each value must lie between -32768 and
             // 32767.
             objProducts.UnitsInStock = 39;
@@ -156,7 +155,7 @@ namespace BusinessLogicLayer
             objProducts.SupplierID = 1;
             objProducts.CategoryID = 1;
             objProducts.QuantityPerUnit = "10 boxes x 20 bags";
-            objProducts.UnitPrice = System.Convert.ToDecimal("18.0000");
+            objProducts.UnitPrice = System.Convert.ToDecimal("18.0000", System.Globalization.CultureInfo.InvariantCulture);
             objProducts.UnitsInStock = 39;
             objProducts.UnitsOnOrder = 0;
             objProducts.ReorderLevel = 10;

@@ -81,7 +81,7 @@ namespace NwndEntFwk.Tests
         }
 
         [Fact]
-        public async Task ListCrudAddsAndUpdates()
+        public async Task ListCrudAddsAndUpdatesAndReportsAFailedSave()
         {
             var add = new Dictionary<string, string> { ["inputSubmit"] = "Add", ["serializedData"] = "{\"ProductName\":\"Pavlova\",\"SupplierID\":1,\"CategoryID\":3,\"UnitPrice\":17.45,\"UnitsInStock\":29}" };
             (await client.PostAsync("/Products/ListCrud", new FormUrlEncodedContent(add))).EnsureSuccessStatusCode();
@@ -91,10 +91,16 @@ namespace NwndEntFwk.Tests
             var update = new Dictionary<string, string> { ["inputSubmit"] = "Update", ["serializedData"] = "{\"ProductID\":16,\"ProductName\":\"Pavlova\",\"UnitsInStock\":5}" };
             (await client.PostAsync("/Products/ListCrud", new FormUrlEncodedContent(update))).EnsureSuccessStatusCode();
             Assert.Equal((short?)5, (await ProductsBase.SelectByPrimaryKeyAsync(16)).UnitsInStock);
+
+            var unnamed = new Dictionary<string, string> { ["inputSubmit"] = "Add", ["serializedData"] = "{\"SupplierID\":1}" };
+            var failed = await client.PostAsync("/Products/ListCrud", new FormUrlEncodedContent(unnamed));
+            Assert.Equal(400, (int)failed.StatusCode);
+            Assert.DoesNotContain("Stack Trace", await failed.Content.ReadAsStringAsync());
+            Assert.Equal(16, await ProductsBase.GetRecordCountAsync());
         }
 
         [Fact]
-        public async Task ListInlineAddsAndUpdatesFromAJsonString()
+        public async Task ListInlineAddsAndUpdatesFromAJsonStringAndReportsAFailedSave()
         {
             (await client.PostAsync("/Products/ListInlineAdd", JsonContent.Create("\"ProductName\":\"Alice Mutton\",\"SupplierID\":\"6\",\"CategoryID\":\"6\",\"UnitPrice\":\"39\",\"Discontinued\":\"true\""))).EnsureSuccessStatusCode();
             var added = await ProductsBase.SelectByPrimaryKeyAsync(16);
@@ -103,6 +109,9 @@ namespace NwndEntFwk.Tests
             (await client.PostAsync("/Products/ListInlineUpdate", JsonContent.Create("\"ProductID\":\"1\",\"ProductName\":\"Chai Tea\",\"SupplierID\":\"1\",\"ReorderLevel\":\"12\""))).EnsureSuccessStatusCode();
             var updated = await ProductsBase.SelectByPrimaryKeyAsync(1);
             Assert.Equal(("Chai Tea", (short?)12, (int?)null), (updated.ProductName, updated.ReorderLevel, updated.CategoryID));
+
+            var failed = await client.PostAsync("/Products/ListInlineUpdate", JsonContent.Create("\"ProductID\":\"2\""));
+            Assert.Equal(400, (int)failed.StatusCode);
         }
 
         [Fact]

@@ -60,10 +60,14 @@ namespace NwndEntFwk.Tests
         }
 
         [Fact]
-        public async Task AddSavesAndRedirectsAndAnEmptyNameSavesNothing()
+        public async Task AddSavesAndRedirectsAndAnEmptyNameOrBadStockSavesNothing()
         {
             var empty = await PostFormAsync("/Products/Add", new Dictionary<string, string> { ["ProductsModel.ProductName"] = "", ["returnUrl"] = "/Products/ListCrudRedirect" });
             Assert.Contains("The ProductName field is required.", await empty.Content.ReadAsStringAsync());
+            Assert.Equal(15, await ProductsBase.GetRecordCountAsync());
+
+            var badStock = await PostFormAsync("/Products/Add", new Dictionary<string, string> { ["ProductsModel.ProductName"] = "Pavlova", ["ProductsModel.UnitsInStockHidden"] = "abc", ["returnUrl"] = "/Products/ListCrudRedirect" });
+            Assert.Contains("was not in a correct format", await badStock.Content.ReadAsStringAsync());
             Assert.Equal(15, await ProductsBase.GetRecordCountAsync());
 
             var response = await PostFormAsync("/Products/Add", new Dictionary<string, string>

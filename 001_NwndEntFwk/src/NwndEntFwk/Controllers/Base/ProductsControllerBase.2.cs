@@ -17,7 +17,7 @@ namespace NwndEntFwk.Controllers.Base
         /// <summary>
         /// Builds or loads a Products entity, copies the form values onto it and saves it. Any
         /// exception, including a failed stock conversion, becomes a 400 response carrying the
-        /// message and stack trace.
+        /// message.
         /// </summary>
         async private Task<IActionResult> AddEditProductsAsync(ProductsViewModel viewModel, CrudOperation operation, bool isForListInlineOrListCrud = false)
         {
@@ -79,7 +79,7 @@ namespace NwndEntFwk.Controllers.Base
             }
             catch (Exception ex)
             {
-                return BadRequest($"Error Message: {ex.Message} Stack Trace: {ex.StackTrace}");
+                return BadRequest($"Error Message: {ex.Message}");
             }
         }
 

@@ -39,7 +39,8 @@ namespace NwndEntFwk.Controllers.Base
             {
                 try
                 {
-                    await AddEditProductsAsync(viewModel, CrudOperation.Add);
+                    var result = await AddEditProductsAsync(viewModel, CrudOperation.Add);
+                    if (result is BadRequestObjectResult badRequest) throw new InvalidOperationException((string)badRequest.Value);
                     if (Url.IsLocalUrl(returnUrl)) return Redirect(returnUrl);
                     return RedirectToAction("ListCrudRedirect", "Products");
                 }
@@ -66,7 +67,8 @@ namespace NwndEntFwk.Controllers.Base
             {
                 try
                 {
-                    await AddEditProductsAsync(viewModel, CrudOperation.Update);
+                    var result = await AddEditProductsAsync(viewModel, CrudOperation.Update);
+                    if (result is BadRequestObjectResult badRequest) throw new InvalidOperationException((string)badRequest.Value);
                     if (Url.IsLocalUrl(returnUrl)) return Redirect(returnUrl);
                     return RedirectToAction("ListCrudRedirect", "Products");
                 }
@@ -149,7 +151,7 @@ namespace NwndEntFwk.Controllers.Base
                 CrudOperation operation = CrudOperation.Add;
                 if (inputSubmit == "Update")
                     operation = CrudOperation.Update;
-                try { await AddEditProductsAsync(viewModel, operation, true); }
+                try { var result = await AddEditProductsAsync(viewModel, operation, true); if (result is BadRequestObjectResult) return result; }
                 catch (Exception ex) { ModelState.AddModelError("", ex.Message); }
             }
             return Json(true);
@@ -184,7 +186,8 @@ namespace NwndEntFwk.Controllers.Base
             {
                 ProductsModel = JsonConvert.DeserializeObject<ProductsModel>("{" + modelString + "}")
             };
-            await AddEditProductsAsync(viewModel, CrudOperation.Add, true);
+            var result = await AddEditProductsAsync(viewModel, CrudOperation.Add, true);
+            if (result is BadRequestObjectResult) return result;
             return Json(true);
         }
 
@@ -195,7 +198,8 @@ namespace NwndEntFwk.Controllers.Base
             {
                 ProductsModel = JsonConvert.DeserializeObject<ProductsModel>("{" + modelString + "}")
             };
-            await AddEditProductsAsync(viewModel, CrudOperation.Update, true);
+            var result = await AddEditProductsAsync(viewModel, CrudOperation.Update, true);
+            if (result is BadRequestObjectResult) return result;
             return Json(true);
         }
 
