@@ -119,7 +119,7 @@ namespace BusinessLogicLayer
         /// <summary>
         /// Delete multiple Records.
         /// </summary>
-        private async void DeleteMultpleAsync()
+        private async void DeleteMultipleAsync()
         {
             // The same ID appears twice, so the list passed on holds a duplicate; the space after
             // the comma is accepted because int.Parse allows surrounding white space.

@@ -175,7 +175,7 @@ namespace BusinessLogicLayer
         /// <summary>
         /// Delete multiple Records.
         /// </summary>
-        private async void DeleteMultpleAsync()
+        private async void DeleteMultipleAsync()
         {
             // The same ID is listed twice, so the list passed on has a duplicate, and int.Parse
             // accepts " 84" with its leading space.

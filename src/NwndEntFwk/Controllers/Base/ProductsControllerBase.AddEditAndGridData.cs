@@ -175,13 +175,13 @@ namespace NwndEntFwk.Controllers.Base
                             cell = new string[]{
                       objProducts.ProductID.ToString()
                     , objProducts.ProductName
-                    , (objProducts.SupplierID ?? null).HasValue ? objProducts.SupplierID.Value.ToString() : ""
-                    , (objProducts.CategoryID ?? null).HasValue ? objProducts.CategoryID.Value.ToString() : ""
+                    , objProducts.SupplierID.HasValue ? objProducts.SupplierID.Value.ToString() : ""
+                    , objProducts.CategoryID.HasValue ? objProducts.CategoryID.Value.ToString() : ""
                     , objProducts.QuantityPerUnit
-                    , (objProducts.UnitPrice ?? null).HasValue ? objProducts.UnitPrice.Value.ToString() : ""
-                    , (objProducts.UnitsInStock ?? null).HasValue ? objProducts.UnitsInStock.Value.ToString() : ""
-                    , (objProducts.UnitsOnOrder ?? null).HasValue ? objProducts.UnitsOnOrder.Value.ToString() : ""
-                    , (objProducts.ReorderLevel ?? null).HasValue ? objProducts.ReorderLevel.Value.ToString() : ""
+                    , objProducts.UnitPrice.HasValue ? objProducts.UnitPrice.Value.ToString() : ""
+                    , objProducts.UnitsInStock.HasValue ? objProducts.UnitsInStock.Value.ToString() : ""
+                    , objProducts.UnitsOnOrder.HasValue ? objProducts.UnitsOnOrder.Value.ToString() : ""
+                    , objProducts.ReorderLevel.HasValue ? objProducts.ReorderLevel.Value.ToString() : ""
                     , objProducts.Discontinued.ToString()
                 }
                         }).ToArray()

@@ -40,7 +40,7 @@ namespace NwndEntFwk.Controllers.Base {
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
 			// Rounds up so a partial last page counts: 45 records at 20 rows give 3 pages. With
 			// rows at 0 the float division gives infinity or NaN before the cast to int.
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			// The total pages and records already read are not used on this path; the reply
 			// carries a fixed string, not an object.
 			if (objProductsCol == null)
@@ -85,7 +85,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountAsync();
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 
@@ -126,7 +126,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountAsync();
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 
@@ -164,7 +164,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountAsync();
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 
@@ -202,7 +202,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountAsync();
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 
@@ -239,7 +239,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountBySupplierIDAsync(supplierID);
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeBySupplierIDAsync(rows, startRowIndex, sidx + " " + sord, supplierID);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 
@@ -275,7 +275,7 @@ namespace NwndEntFwk.Controllers.Base {
 			int startRowIndex = page * rows - rows;
 			int totalRecords = await ProductsBase.GetRecordCountByCategoryIDAsync(categoryID);
 			var objProductsCol = await ProductsBase.SelectSkipAndTakeByCategoryIDAsync(rows, startRowIndex, sidx + " " + sord, categoryID);
-			int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+			int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
 			if (objProductsCol == null)
 				return Json("{ total = 0, page = 0, records = 0, rows = null }");
 

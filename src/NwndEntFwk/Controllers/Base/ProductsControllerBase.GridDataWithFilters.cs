@@ -39,54 +39,54 @@ namespace NwndEntFwk.Controllers.Base
                 // the same field overwrites an earlier one.
                 foreach (var rule in jsonResult["rules"])
                 {
-                    if ((((string)rule["field"]).ToLower() == "productid"))
+                    if (((string)rule["field"]).ToLower() == "productid")
                     {
-                        productID = Convert.ToInt32((rule["data"]).Value);
+                        productID = Convert.ToInt32(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "productname"))
+                    if (((string)rule["field"]).ToLower() == "productname")
                     {
-                        productName = (string)((rule["data"]).Value);
+                        productName = (string)rule["data"].Value;
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "supplierid"))
+                    if (((string)rule["field"]).ToLower() == "supplierid")
                     {
-                        supplierID = Convert.ToInt32((rule["data"]).Value);
+                        supplierID = Convert.ToInt32(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "categoryid"))
+                    if (((string)rule["field"]).ToLower() == "categoryid")
                     {
-                        categoryID = Convert.ToInt32((rule["data"]).Value);
+                        categoryID = Convert.ToInt32(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "quantityperunit"))
+                    if (((string)rule["field"]).ToLower() == "quantityperunit")
                     {
-                        quantityPerUnit = (string)((rule["data"]).Value);
+                        quantityPerUnit = (string)rule["data"].Value;
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "unitprice"))
+                    if (((string)rule["field"]).ToLower() == "unitprice")
                     {
-                        unitPrice = Convert.ToDecimal((rule["data"]).Value);
+                        unitPrice = Convert.ToDecimal(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "unitsinstock"))
+                    if (((string)rule["field"]).ToLower() == "unitsinstock")
                     {
-                        unitsInStock = Convert.ToInt16((rule["data"]).Value);
+                        unitsInStock = Convert.ToInt16(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "unitsonorder"))
+                    if (((string)rule["field"]).ToLower() == "unitsonorder")
                     {
-                        unitsOnOrder = Convert.ToInt16((rule["data"]).Value);
+                        unitsOnOrder = Convert.ToInt16(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "reorderlevel"))
+                    if (((string)rule["field"]).ToLower() == "reorderlevel")
                     {
-                        reorderLevel = Convert.ToInt16((rule["data"]).Value);
+                        reorderLevel = Convert.ToInt16(rule["data"].Value);
                     }
 
-                    if ((((string)rule["field"]).ToLower() == "discontinued"))
+                    if (((string)rule["field"]).ToLower() == "discontinued")
                     {
-                        discontinued = Convert.ToBoolean((rule["data"]).Value);
+                        discontinued = Convert.ToBoolean(rule["data"].Value);
                     }
                 }
 
@@ -103,7 +103,7 @@ namespace NwndEntFwk.Controllers.Base
 
             // Page is 1-based, so the offset is (page - 1) * rows; page 3 with rows 10 skips 20
             // rows. Page 0 gives a negative offset.
-            int startRowIndex = (Convert.ToInt32(page) * rows) - rows;
+            int startRowIndex = (page * rows) - rows;
 
             // Count and page get the same filter values, so the total matches the rows returned.
             int totalRecords = await NwndEntFwkAPI.BusinessObject.Base.ProductsBase.GetRecordCountDynamicWhereAsync(productID, productName, supplierID, categoryID, quantityPerUnit, unitPrice, unitsInStock, unitsOnOrder, reorderLevel, discontinued);

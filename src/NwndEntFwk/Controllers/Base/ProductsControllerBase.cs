@@ -138,7 +138,7 @@ namespace NwndEntFwk.Controllers.Base
         public async Task<IActionResult> ListCrud(string inputSubmit, string serializedData)
         {
             //Note: we want to miss the whole Model infrastructure all together as that is not meant for the
-            //the grjquery functions, so here we are just deserializing the data into a Products object and making
+            //jqGrid functions, so here we are just deserializing the data into a Products object and making
             //that into our Model to send to the base code.
             var objProducts = JsonConvert.DeserializeObject<Products>(serializedData);
             var viewModel = new ProductsViewModel()
@@ -211,10 +211,10 @@ namespace NwndEntFwk.Controllers.Base
             //need to retain values for display
             int rows = Functions.GetGridNumberOfRows();
             int numberOfPagesToShow = Functions.GetGridNumberOfPagesToShow();
-            int currentPage = (page == null) ? 1 : Convert.ToInt32(page);
+            int currentPage = page ?? 1;
             int startRowIndex = currentPage * rows - rows;
             int totalRecords = await ProductsBase.GetRecordCountAsync();
-            int totalPages = (int)Math.Ceiling((float)totalRecords / (float)rows);
+            int totalPages = (int)Math.Ceiling((float)totalRecords / rows);
             List<Products> objProductsCol = await ProductsBase.SelectSkipAndTakeAsync(rows, startRowIndex, sidx + " " + sord);
             //NOTE: the following dictionary with all the fieldnames is created to accommodate the column Header templates,
             //which need to be easily identified by their column names.
